@@ -19,7 +19,7 @@ public static class Engine {
 
     // Calls act on each script whose object is active, as long as it stays active.
     static void Each(System.Action<MonoBehaviour> act) {
-        foreach (var m in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray())
+        foreach (var m in objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray())
             if (m.gameObject.activeInHierarchy) act(m);
     }
 
