@@ -38,40 +38,40 @@ public class SoundController : MonoBehaviour {
 
         public void PlayScoreIncrease()
         {
-            swithAudioSources(ScoreIncrease);
+            switchAudioSources(ScoreIncrease);
         }
         public void PlayBallUp()
         {
-            swithAudioSources(ballUp);
+            switchAudioSources(ballUp);
         }
         public void PlayFall()
         {
-            swithAudioSources(fall);
+            switchAudioSources(fall);
         }
         public void PlayGameOver()
         {
-            swithAudioSources(GameOver);
+            switchAudioSources(GameOver);
         }
 	public void PlayGameOverVoice()
 	{
-		swithAudioSources(voicesAudios[Random.Range(0,voicesAudios.Length)]);
+		switchAudioSources(voicesAudios[Random.Range(0,voicesAudios.Length)]);
 	}
 	
 	public void PlayGameOverVoiceShort()
 	{
-		swithAudioSources(voicesAudiosShort[Random.Range(0,voicesAudiosShort.Length)]);
+		switchAudioSources(voicesAudiosShort[Random.Range(0,voicesAudiosShort.Length)]);
 		
 	}
         public void PlayClickSound()
         {
-            swithAudioSources(ClickSound);
+            switchAudioSources(ClickSound);
         }
         public void PlayClickRecordSound()
         {
-            swithAudioSources(scoreIncreaseRecord);
+            switchAudioSources(scoreIncreaseRecord);
         }
         
-        void swithAudioSources( AudioClip clip) {
+        void switchAudioSources( AudioClip clip) {
 			
                // Re-read every frame in Update, so a change to "Musica" takes effect within a
                // frame.
