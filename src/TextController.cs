@@ -45,7 +45,7 @@ public class TextController : MonoBehaviour {
     /// <summary>
     /// Stays false after the first start, so InvokeRepeating is never started twice.
     /// </summary>
-    bool shoot2 = true;
+    bool canStartInsulting = true;
     bool cancelled;
     protected Animator animator;
 
@@ -71,9 +71,9 @@ public class TextController : MonoBehaviour {
 
         shoot = pController.readyToShoot;
 
-        if (shoot && shoot2) {
+        if (shoot && canStartInsulting) {
             StartInsulting();
-            shoot2 = false;
+            canStartInsulting = false;
         }
 
         if (!cancelled)
